@@ -11,6 +11,7 @@ public class ResizedImageProperties
     public float ResizedPercentage{get; private set;}
 
     private bool CheckedDirectoryExistence = false;
+    private static readonly string Separator = Path.DirectorySeparatorChar.ToString();
 
     /// <summary>
     /// The percentage must lie in 0 to 100 inclusive and the folder name must be non-empty.
@@ -27,14 +28,14 @@ public class ResizedImageProperties
     }
 
     /// <summary>
-    /// Builds baseDirectory plus TargetDirName with a single backslash between them, e.g. "C:\out"
-    /// and "small" give "C:\out\small".
+    /// Builds baseDirectory plus TargetDirName with a single directory separator between them, e.g.
+    /// "C:\out" and "small" give "C:\out\small" on Windows.
     /// </summary>
     private string SetupAndGetPath(DirectoryInfo baseDirectory)
     {
         string baseDirectoryStr = baseDirectory.FullName;
         
-        string appendSlash = baseDirectoryStr.EndsWith("\\") ? string.Empty : "\\";
+        string appendSlash = baseDirectoryStr.EndsWith(Separator) ? string.Empty : Separator;
         string targetDir = String.Format("{0}{1}{2}",baseDirectoryStr, appendSlash, TargetDirName);
 
         // The folder is checked and created only on the first call for this instance; later calls
@@ -54,7 +55,7 @@ public class ResizedImageProperties
     public void SaveImage(DirectoryInfo baseDirectory, string fileName, Image image, ImageFormat imageFormat)
     {
         string targetPath = SetupAndGetPath(baseDirectory);
-        string appendSlash = targetPath.EndsWith("\\") ? string.Empty : "\\";
+        string appendSlash = targetPath.EndsWith(Separator) ? string.Empty : Separator;
         string savePath = String.Format("{0}{1}{2}",targetPath, appendSlash, fileName);
         image.Save(savePath, imageFormat);
     }

@@ -54,9 +54,8 @@ namespace SelvoTo.ImagePrep.Gui.Models
 
         private void ImageProcessed(object sender, ImageProcessedEventArgs e )
         {
-            // The division happens before scaling, so if both counts are integers the result is 0
-            // until the last size, then 100; for example 1 of 3 gives 0, not 33.
-            var percentProcessed = (int)(e.NumberProcessed / e.TotalToProcess * 100d);
+            // The division is done in floating point before scaling, so 1 of 4 gives 25.
+            var percentProcessed = (int)((double)e.NumberProcessed / e.TotalToProcess * 100d);
             var message = (e.NumberProcessed == e.TotalToProcess) ? e.FileName + " has completed all resizes" :
                 String.Format("{0} was successfully resized by {1}%", e.FileName, e.ResizeLastProcessed);
             // ReportProgress hands the text to ProgressChanged, which BackgroundWorker raises on
