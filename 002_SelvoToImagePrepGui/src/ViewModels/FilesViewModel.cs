@@ -20,11 +20,13 @@ namespace SelvoTo.ImagePrep.Gui.ViewModels
         #region Constructors
         public FilesViewModel(FilesModel filesModel)
         {
-            // The view model list starts empty and fills only from change events, so files already
-            // in the model when this is built are not shown.
+            // Files already in the model when this is built are taken at once; later changes
+            // arrive through change events.
             filesModel.Files.CollectionChanged += new NotifyCollectionChangedEventHandler(FilesModel_FilesChanged);
 
             Files = new ObservableCollection<FileViewModel>();
+            foreach (var file in filesModel.Files)
+                AddFile(file);
             // Processing is enabled only when files exist and none is running; cancelling only
             // while one is.
             ProcessFiles = new RelayCommand(x => filesModel.ProcessFiles(), x => CanProcessFiles());

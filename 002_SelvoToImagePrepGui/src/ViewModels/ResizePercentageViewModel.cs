@@ -14,6 +14,7 @@ namespace SelvoTo.ImagePrep.Gui.ViewModels
         public ResizePercentageViewModel(ResizePercentageModel resizePercentageModel)
         {
             ResizePercentageModel = resizePercentageModel;
+            resizePercentageModel.PropertyChanged += Model_PropertyChange;
             RemoveItem = new RelayCommand(x => OnRemoveItem());
         }
 
