@@ -68,6 +68,10 @@ namespace SelvoTo.ImagePrep.Tests
             Assert.Empty(Model.ExclusionFilters);
             Assert.Empty(exclusion.Items);
             Assert.Equal(new[] { "a.jpg", "b.jpg", "c.png" }, Listed(viewModel));
+            // "[" stands for itself and "?" for any one character, as in the inclusion filters.
+            exclusion.AddItemCommand.Execute("[ab].jpg");
+            exclusion.AddItemCommand.Execute("?.png");
+            Assert.Equal(new[] { "a.jpg", "b.jpg" }, Listed(viewModel));
         }
 
         [Fact]
@@ -97,6 +101,7 @@ namespace SelvoTo.ImagePrep.Tests
             Assert.Equal(60, half.Percentage);
             Assert.Equal(new[] { "Percentage" }, changed);
 
+            row.DirectoryName = "5Percent";
             row.RemoveItem.Execute(null);
             Assert.DoesNotContain(half, Model.ResizePercentages);
             Assert.Equal(4, sizes.Items.Count);

@@ -133,6 +133,12 @@ public class ImageProcessor
                 {
                     // Sizes are floored, so 33.3% of 1000x750 gives 333x249.
                     Size newSize = CalculateNewSize(originalImage.Size, resize.ResizedPercentage);
+                    // A size that floors to no pixels can't be made; it is listed with the errors.
+                    if (newSize.Width == 0 || newSize.Height == 0)
+                    {
+                        errors += resize.ResizedPercentage + " ";
+                        continue;
+                    }
                     using (Bitmap newImage = new Bitmap(newSize.Width, newSize.Height))
                     {
                         //Stop resizing if cancellation is requested

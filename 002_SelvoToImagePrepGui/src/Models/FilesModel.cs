@@ -83,12 +83,12 @@ namespace SelvoTo.ImagePrep.Gui.Models
         private void UpdateFiles()
         {
             var dirInfo = new DirectoryInfo(Directory);
-            // A file matched by two inclusion patterns is listed twice, once for each.
-            var includedFiles = InclusionFilters.SelectMany(x => dirInfo.GetFiles(x));
-            // Wildcards become anchored regexes: "*.tmp" becomes ^.*\.tmp$. Only "." is escaped,
-            // and matching is case-sensitive.
+            // A file matched by two inclusion patterns is listed once.
+            var includedFiles = InclusionFilters.SelectMany(x => dirInfo.GetFiles(x)).GroupBy(x => x.FullName).Select(x => x.First());
+            // Wildcards become anchored regexes: "*.tmp" becomes ^.*\.tmp$ and "?" any one
+            // character. Everything else is escaped, and matching is case-sensitive.
             var ignoredFileRgxs = ExclusionFilters
-                .Select(x => "^" + x.Replace(".", "\\.").Replace("*", ".*") + "$")
+                .Select(x => "^" + Regex.Escape(x).Replace("\\*", ".*").Replace("\\?", ".") + "$")
                 .Select(x => new Regex(x))
                 .ToList();
 

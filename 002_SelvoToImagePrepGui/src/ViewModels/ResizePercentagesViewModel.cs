@@ -92,11 +92,9 @@ namespace SelvoTo.ImagePrep.Gui.ViewModels
             }
             else if (e.Action == NotifyCollectionChangedAction.Remove)
             {
-                // Removed rows are matched by folder name only, which relies on folder names being
-                // unique.
-                var removeListing = (from item in Items
-                                     join model in e.OldItems.Cast<ResizePercentageModel>() on item.DirectoryName equals model.DirectoryName
-                                     select item).ToList();
+                // Rows keep the models' order, so the removed rows stand at the models' index, even
+                // where two rows share a folder name.
+                var removeListing = Items.Skip(e.OldStartingIndex).Take(e.OldItems.Count).ToList();
                 foreach (var item in removeListing)
                 {
                     Items.Remove(item);
