@@ -133,7 +133,7 @@ namespace SelvoTo.ImagePrep.Gui.Models
             Worker.RunWorkerAsync();
         }
 
-        private void bg(object s, ProgressChangedEventArgs e)
+        private void Worker_ProgressChanged(object s, ProgressChangedEventArgs e)
         {
             PercentProcessingComplete = e.ProgressPercentage;
             Message = e.UserState.ToString();

@@ -65,7 +65,7 @@ namespace SelvoTo.ImagePrep.Gui.ViewModels
             var fileViewModel = new FileViewModel(file);
             // The handler goes on the model, not the view model, so it fires for every model
             // property change.
-            file.PropertyChanged += new PropertyChangedEventHandler(FileViewModel_PropertyChanged);
+            file.PropertyChanged += new PropertyChangedEventHandler(FileModel_PropertyChanged);
             Files.Add(fileViewModel);
         }
 
@@ -122,7 +122,7 @@ namespace SelvoTo.ImagePrep.Gui.ViewModels
             OverallProgress = 0;
         }
 
-        private void FileViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        private void FileModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // Recomputed only when a file starts or stops; OverallProgress is a 0 to 1 fraction,
             // e.g. 3 of 4 files at 100 gives 0.75.
@@ -138,7 +138,7 @@ namespace SelvoTo.ImagePrep.Gui.ViewModels
         {
             // Files are matched by name; First throws if no view model has that name.
             var fileViewModel = Files.First(x => x.DisplayName == file.FileName);
-            file.PropertyChanged -= new PropertyChangedEventHandler(FileViewModel_PropertyChanged);
+            file.PropertyChanged -= new PropertyChangedEventHandler(FileModel_PropertyChanged);
             Files.Remove(fileViewModel);
         }
         #endregion Private Methods

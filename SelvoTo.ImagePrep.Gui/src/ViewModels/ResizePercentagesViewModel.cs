@@ -103,8 +103,8 @@ namespace SelvoTo.ImagePrep.Gui.ViewModels
             else if (e.Action == NotifyCollectionChangedAction.Reset)
             {
                 Items.Clear();
-                var filters = (System.Collections.Generic.IEnumerable<ResizePercentageModel>)sender;
-                foreach (ResizePercentageModel model in filters)
+                var resizePercentageModels = (System.Collections.Generic.IEnumerable<ResizePercentageModel>)sender;
+                foreach (ResizePercentageModel model in resizePercentageModels)
                     AddItem(model);
             }
         }
