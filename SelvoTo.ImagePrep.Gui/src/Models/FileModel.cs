@@ -15,7 +15,7 @@ namespace SelvoTo.ImagePrep.Gui.Models
         private string _FileName;
         private bool _IsProcessing = false;
         private string _Message = string.Empty;
-        private double _PercentProcessingComplete = (double)0;
+        private double _PercentProcessingComplete = 0;
 
         public FileModel(FileInfo fileInfo)
         {

@@ -41,8 +41,7 @@ namespace SelvoTo.ImagePrep.Gui.ViewModels
         {
             get
             {
-                var filesProcessing = Files.Any(x => x.IsProcessing);
-                return filesProcessing;
+                return Files.Any(x => x.IsProcessing);
             }
         }
         public double OverallProgress
@@ -129,8 +128,7 @@ namespace SelvoTo.ImagePrep.Gui.ViewModels
             if (e.PropertyName == "IsProcessing")
             {
                 var filesComplete = Files.Count(x => x.Progress >= 100);
-                var overallProgress = (double)filesComplete / (double)Files.Count;
-                OverallProgress = overallProgress;
+                OverallProgress = (double)filesComplete / Files.Count;
             }
         }
 

@@ -66,11 +66,8 @@ namespace SelvoTo.ImagePrep.Gui.ViewModels
         /// </summary>
         public bool CanAddItem(string candidateItem)
         {
-            bool result;
-            result = !string.IsNullOrEmpty(candidateItem)
+            return !string.IsNullOrEmpty(candidateItem)
                 && !Items.Any(x => x.DisplayName == candidateItem);
-
-            return result;
         }
 
         /// <summary>
